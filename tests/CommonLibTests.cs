@@ -39,6 +39,14 @@ namespace CommonLibrary.Tests
             return lib;
         }
 
+        private static void AssertStatus(CommonLib lib, string pair, string source, string target, string style)
+        {
+            Assert.Equal(pair, lib.CurrentEnginePair);
+            Assert.Equal(source, lib.CurrentEngineSource);
+            Assert.Equal(target, lib.CurrentEngineTarget);
+            Assert.Equal(style, lib.CurrentEngineStyle);
+        }
+
         private static string Output(Action action)
         {
             TextWriter console = Console.Out;
@@ -58,11 +66,7 @@ namespace CommonLibrary.Tests
             lib.SetEngineStyleIndex(1);
             lib.SaveEngineStatus("Tests");
 
-            CommonLib next = Engines();
-            Assert.Equal("Japanese to Chinese", next.CurrentEnginePair);
-            Assert.Equal("Japanese", next.CurrentEngineSource);
-            Assert.Equal("Chinese", next.CurrentEngineTarget);
-            Assert.Equal("Formal", next.CurrentEngineStyle);
+            AssertStatus(Engines(), "Japanese to Chinese", "Japanese", "Chinese", "Formal");
         }
 
         [Fact]
@@ -70,10 +74,7 @@ namespace CommonLibrary.Tests
         {
             CommonLib lib = new CommonLib();
             lib.LoadEngineStatus("Tests");
-            Assert.Equal("English to Japanese", lib.CurrentEnginePair);
-            Assert.Equal("English", lib.CurrentEngineSource);
-            Assert.Equal("Japanese", lib.CurrentEngineTarget);
-            Assert.Equal("", lib.CurrentEngineStyle);
+            AssertStatus(lib, "English to Japanese", "English", "Japanese", "");
         }
 
         [Fact]
