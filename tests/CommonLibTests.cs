@@ -16,7 +16,6 @@ namespace CommonLibrary.Tests
         private const string ProductKey = "SOFTWARE\\DalleTia_Corp\\KoryaV20";
 
         private readonly string[] fPairs = XlateHelper.InstalledPairs;
-        private readonly string[] fStyles = XlateHelper.InstalledStyles;
 
         public CommonLibTests()
         {
@@ -26,7 +25,6 @@ namespace CommonLibrary.Tests
         public void Dispose()
         {
             XlateHelper.InstalledPairs = fPairs;
-            XlateHelper.InstalledStyles = fStyles;
         }
 
         // As a caller starts: the status saved last, then the engines and styles.
