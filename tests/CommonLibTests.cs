@@ -261,8 +261,7 @@ namespace CommonLibrary.Tests
             CommonLib lib = Engines();
             Assert.True(lib.EngineAvailable);
             lib.SetEnginePairIndex(1);
-            string source, target;
-            Assert.True(lib.GetSharedFontName(out source, out target));
+            Assert.True(lib.GetSharedFontName(out string source, out string target));
             Assert.NotEqual(source, target);
             lib.SetEnginePairIndex(0);
             lib.GetSharedFontName(out string source2, out string target2);
