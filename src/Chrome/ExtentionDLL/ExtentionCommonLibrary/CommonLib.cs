@@ -1128,6 +1128,7 @@ namespace CommonLibrary
             {
                 RegistryKey pKey = Registry.LocalMachine.OpenSubKey(fHelpInfoKey);
                 string ipath = (string)pKey.GetValue(fHelpInfoName);
+                pKey.Close();
                 string hfull = ipath + "\\AddinFiles" + file;
                 Help.ShowHelp(null, hfull, HelpNavigator.Topic, contents);
 
