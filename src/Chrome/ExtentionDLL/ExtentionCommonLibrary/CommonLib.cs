@@ -52,13 +52,13 @@ namespace CommonLibrary
         //翻訳時、最後に使ったエンジン/スタイルの保存キー
         private const string fStatusRegistryKey = "Software\\DalleTia_Corp\\KoryaV20\\Chrome";
         //最後に使ったエンジンペア     
-        private const string fEngiePairName = "EnginePair";
+        private const string fEnginePairName = "EnginePair";
         //最後に使ったとエンジンソース     
-        private const string fEngieSourceName = "EngineSource";
+        private const string fEngineSourceName = "EngineSource";
         //最後に使ったとエンジンターゲット     
-        private const string fEngieTargetName = "EngineTarget";
+        private const string fEngineTargetName = "EngineTarget";
         //最後に使ったとエンジンスタイル       
-        private const string fEngieStyleName = "EngineStyle";
+        private const string fEngineStyleName = "EngineStyle";
 
         //Chromeネイティブ呼び出し付きアドインのレジストリキー
         private const string CHROME_NATIVEMESSAGINGHOSTS = "Software\\Google\\Chrome\\NativeMessagingHosts";
@@ -374,10 +374,10 @@ namespace CommonLibrary
                 RegistryKey pKey = Registry.CurrentUser.CreateSubKey(loadKeyString,
                    RegistryKeyPermissionCheck.ReadWriteSubTree);
 
-                fEnginePair = (string)pKey.GetValue(fEngiePairName, fEnginePair);
-                fSourceLanguage = (string)pKey.GetValue(fEngieSourceName, fSourceLanguage);
-                fTargetLanguage = (string)pKey.GetValue(fEngieTargetName, fTargetLanguage);
-                fEngineStyle = (string)pKey.GetValue(fEngieStyleName, fEngineStyle);
+                fEnginePair = (string)pKey.GetValue(fEnginePairName, fEnginePair);
+                fSourceLanguage = (string)pKey.GetValue(fEngineSourceName, fSourceLanguage);
+                fTargetLanguage = (string)pKey.GetValue(fEngineTargetName, fTargetLanguage);
+                fEngineStyle = (string)pKey.GetValue(fEngineStyleName, fEngineStyle);
 
                 pKey.Close();
             }
@@ -397,10 +397,10 @@ namespace CommonLibrary
                 RegistryKey pKey = Registry.CurrentUser.CreateSubKey(newKeyString,
                    RegistryKeyPermissionCheck.ReadWriteSubTree);
 
-                pKey.SetValue(fEngiePairName, fEnginePair);
-                pKey.SetValue(fEngieSourceName, fSourceLanguage);
-                pKey.SetValue(fEngieTargetName, fTargetLanguage);
-                pKey.SetValue(fEngieStyleName, fEngineStyle);
+                pKey.SetValue(fEnginePairName, fEnginePair);
+                pKey.SetValue(fEngineSourceName, fSourceLanguage);
+                pKey.SetValue(fEngineTargetName, fTargetLanguage);
+                pKey.SetValue(fEngineStyleName, fEngineStyle);
 
                 pKey.Close();
             }
