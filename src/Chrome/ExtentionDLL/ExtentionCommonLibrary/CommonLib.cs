@@ -151,18 +151,18 @@ namespace CommonLibrary
                 //エンジンが設定されているか
                 if (isExJonly)
                 {
-                    Array arrayEngPair2 = Array.CreateInstance(typeof(string), 2);
-                    Array arrayForL2 = Array.CreateInstance(typeof(string), 2);
-                    Array arrayForL4 = Array.CreateInstance(typeof(string), 2);
-                    arrayEngPair2.SetValue("English to Japanese", 0);
-                    arrayEngPair2.SetValue("Japanese to English", 1);
-                    arrayForL2.SetValue("English", 0);
-                    arrayForL4.SetValue("English", 0);
-                    arrayForL2.SetValue("Japanese", 1);
-                    arrayForL4.SetValue("Japanese", 1);
-                    fEnginePairs = arrayEngPair2;
-                    fSourceLanguages = arrayForL2;
-                    fTargetLanguages = arrayForL4;
+                    Array enginePairs = Array.CreateInstance(typeof(string), 2);
+                    Array sourceLanguages = Array.CreateInstance(typeof(string), 2);
+                    Array targetLanguages = Array.CreateInstance(typeof(string), 2);
+                    enginePairs.SetValue("English to Japanese", 0);
+                    enginePairs.SetValue("Japanese to English", 1);
+                    sourceLanguages.SetValue("English", 0);
+                    targetLanguages.SetValue("English", 0);
+                    sourceLanguages.SetValue("Japanese", 1);
+                    targetLanguages.SetValue("Japanese", 1);
+                    fEnginePairs = enginePairs;
+                    fSourceLanguages = sourceLanguages;
+                    fTargetLanguages = targetLanguages;
                 }
                 else
                 {
@@ -172,8 +172,6 @@ namespace CommonLibrary
                 }
                 if (fEnginePairs.Length > 2)
                 {
-                    string temp;
-
                     //エンジン選択している場合
                     //fEnginePairs > fSourceLanguages + fTargetLanguage
                     //Engine Source
@@ -214,13 +212,12 @@ namespace CommonLibrary
                     {
                         foreach (string sline in fSourceLanguages)
                         {
-                            temp = sline;
                             foreach (string tline in fTargetLanguages)
                             {
-                                fEnginePair = temp + " to " + tline;
+                                fEnginePair = sline + " to " + tline;
                                 if (fXlateHelper.IsEngineAvailable(fEnginePair) != 0)
                                 {
-                                    fSourceLanguage = temp;
+                                    fSourceLanguage = sline;
                                     fTargetLanguage = tline;
 
                                     return true;
