@@ -495,7 +495,7 @@ namespace CommonLibrary
         {
             try
             {
-                if ((fXlateHelper != null))
+                if (fXlateHelper != null)
                 {
                     fXlateHelper.SetModeHTML(nMode);
                     return true;
@@ -959,7 +959,7 @@ namespace CommonLibrary
             Boolean bval = false;
             try
             {
-                bval = (fVBAHelper.bCancel == 0) ? true : false;
+                bval = (fVBAHelper.bCancel == 0);
             }
             catch
             {
